@@ -1,0 +1,7 @@
+namespace CodeCounter.Core.Internal
+{
+	public interface IElement
+	{
+        void Accept(IVisitor visitor);
+    }
+}

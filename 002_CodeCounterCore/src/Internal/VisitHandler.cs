@@ -1,0 +1,5 @@
+using CodeCounter.Core.Common;
+namespace CodeCounter.Core.Internal
+{
+	public delegate void VisitHandler(IElement element, StatResult result);
+}
