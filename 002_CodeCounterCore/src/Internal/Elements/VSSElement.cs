@@ -1,5 +1,5 @@
 using SourceSafeTypeLib;
-using IElement = CodeCounter.Core.Internal.Elements.IElement;
+using IElement = CodeCounter.Core.Internal.IElement;
 namespace CodeCounter.Core.Internal.Elements
 {
 	/// <summary>

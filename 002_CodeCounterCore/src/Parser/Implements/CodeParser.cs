@@ -153,8 +153,12 @@ namespace CodeCounter.Core.Parser.Implements
 					// 是换行符
 					if(IsNewLine(code,ref index)>=0)
 					{
-						// Each newline inside a block comment counts one comment line; the line
-						// with the opener was counted by the caller.
+						// A newline inside a block comment ends the current line, which EndLine
+						// counts, and counts the next line as one comment line.
+						EndLine(result);
+						isLineDirty = false;
+						isBlockCommentAfterDirty = false;
+						isBlockCommentBefore = true;
 						result.BlockCommentLines++;
 						continue;
 					}
@@ -308,13 +312,11 @@ namespace CodeCounter.Core.Parser.Implements
 					if(!isLineDirty)
 					{// 行非脏
 						// A block comment that opens on a clean line counts that line as comment;
-						// after code it counts as code.
+						// after code, EndLine counts it as code.
 						result.BlockCommentLines++;
-					}else{// 行脏
-						result.CodeLines++;
+						isBlockCommentBefore = true;
 					}
 					ParseBlockComment(code,ref index,result,config.BlockCommentEng[matchIndex]);
-					isBlockCommentBefore = true;
 					continue;
 				}// 如果是行注释
 				else if((matchIndex = IsLineComment(code,ref index)) >=0)

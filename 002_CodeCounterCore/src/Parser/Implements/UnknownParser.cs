@@ -73,11 +73,13 @@ namespace CodeCounter.Core.Parser.Implements
 			// Only the first non-newline character of a line is noted; the rest are stepped over.
 			for(int i=0;i<length;i++)
 			{
-				// A newline counts a line even when it is blank. isLineDirty is never reset, so
-				// after the first text only a final line without a newline adds one more.
+				// A newline counts a line even when it is blank, and only a final line without a
+				// newline adds one more. IsEqual has moved past the newline, so i steps back for i++.
 				if(IsEqual(code,ref i,config.NewLine)>=0)
 				{
 					result.CodeLines++;
+					isLineDirty = false;
+					i--;
 					continue;
 				}else if(!isLineDirty)
 				{
