@@ -16,14 +16,14 @@ namespace CodeCounter.Tests
 	/// </summary>
 	public class CoreTests
 	{
-		public static string NewFolder()
+		internal static string NewFolder()
 		{
 			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(path);
 			return path;
 		}
 
-		public static string Write(string folder, string name, string text)
+		internal static string Write(string folder, string name, string text)
 		{
 			string path = Path.Combine(folder, name);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -11,7 +11,7 @@ namespace CodeCounter.Tests
 	/// </summary>
 	public class ParserTests
 	{
-		public static void InitShippedConfig()
+		internal static void InitShippedConfig()
 		{
 			Configuration.Init(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "codecounter.config"));
 		}
