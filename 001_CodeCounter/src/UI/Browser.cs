@@ -90,9 +90,17 @@ namespace CodeCounter.UI
         private void AddVSSItem_Click(object sender, EventArgs e)
         {
             OpenVSSItemDialog dialog = new OpenVSSItemDialog();
-            if (dialog.ShowDialog() == DialogResult.OK && dialog.SelectedItem != null)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
-                pathListBox.Items.Add(new VSSListItem(dialog.SelectedItem));
+                // Read through SelectedDatabase and SelectedPath: under Mono the closed dialog's
+                // tree has no selected node left, so SelectedItem is null.
+                foreach (SourceSafeTypeLib.IVSSDatabase database in OpenVSSItemDialog.VSSDatabaseList)
+                {
+                    if (database.SrcSafeIni == dialog.SelectedDatabase)
+                    {
+                        pathListBox.Items.Add(new VSSListItem(database.get_VSSItem(dialog.SelectedPath, false)));
+                    }
+                }
             }
         }
 
