@@ -100,7 +100,7 @@ namespace CodeCounter.UI
             total.BlockCommentLines += result.BlockCommentLines;
             total.LineCommentLines += result.LineCommentLines;
             // Paints the rows and the status text while the count goes on.
-            FindForm().Refresh();
+            System.Windows.Forms.Application.DoEvents();
         }
 
         private void AddRow(StatResult result)
