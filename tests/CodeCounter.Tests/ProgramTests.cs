@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using CodeCounter.Core.Internal;
@@ -22,6 +23,8 @@ namespace CodeCounter.Tests
 			Localization.Language = "English";
 			Localization.Init();
 			ParserTests.InitShippedConfig();
+			// Tried behind the licence check, as the program is: the trial must still run.
+			Assert.True(AuthorizeHelper.IsActivated() || !AuthorizeHelper.IsOverDue());
 		}
 
 		private static T Find<T>(Control form, string name) where T : Control
@@ -37,6 +40,49 @@ namespace CodeCounter.Tests
 			string csv = Path.Combine(folder, "out.csv");
 			window.MainWindow.Export(csv);
 			return File.ReadAllLines(csv);
+		}
+
+		[Fact]
+		public void ApplicationBuildsTheMainWindowFromTheShippedConfig()
+		{
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "codecounter.config"),
+				Path.Combine(System.Windows.Forms.Application.StartupPath, "codecounter.config"), true);
+			ApplicationWindow window = (ApplicationWindow)typeof(Application)
+				.GetField("applicationWindow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(new Application());
+			ArrayList texts = new ArrayList();
+			foreach (ToolStripMenuItem menu in ((ToolStrip)window.MenuBar).Items)
+			{
+				texts.Add(menu.Text + ":" + menu.DropDownItems.Count);
+			}
+			Assert.Equal(new[] { "File:5", "Statistic:3", "Help:1" }, texts.ToArray());
+			Assert.Equal(6, ((ToolStrip)window.ToolBar).Items.Count);
+			Assert.Equal("Ready", window.StatusBar.Panels[0].Text);
+		}
+
+		[Fact]
+		public void SourceListRemovesTheSelectedEntries()
+		{
+			Browser browser = new ApplicationWindow().Browser;
+			browser.PathList.Add(new FileListItem("a"));
+			browser.PathList.Add(new FileListItem("b"));
+			Find<ListBox>(browser, "pathListBox").SelectedIndex = 0;
+			Find<ToolStrip>(browser, "toolStrip").Items[3].PerformClick();
+			Assert.Equal("b", ((FileListItem)browser.PathList[0]).Path);
+			Assert.Equal(1, browser.PathList.Count);
+		}
+
+		[Fact]
+		public void OpenVSSDatabaseDialogOpensTheDatabaseOfItsIniFile()
+		{
+			string ini = CoreTests.Write(CoreTests.NewFolder(), "srcsafe.ini", "");
+			OpenVSSDatabaseDialog dialog = new OpenVSSDatabaseDialog();
+			dialog.Show();
+			Find<TextBox>(dialog, "txtSrcSafeIni").Text = ini + ".missing";
+			Assert.Throws<FileNotFoundException>(() => Find<Button>(dialog, "btnOK").PerformClick());
+			Find<TextBox>(dialog, "txtSrcSafeIni").Text = ini;
+			Find<Button>(dialog, "btnOK").PerformClick();
+			Assert.Equal(ini, dialog.Database.SrcSafeIni);
+			Assert.Equal("$/", dialog.Database.get_VSSItem("$/", false).Spec);
 		}
 
 		[Fact]
