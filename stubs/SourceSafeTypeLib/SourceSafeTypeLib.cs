@@ -158,17 +158,12 @@ namespace SourceSafeTypeLib
 		}
 
 		/// <summary>
-		/// Writes this item's version to Local, creating its folders; backslashes count as
+		/// Writes this file's version to Local, creating its folders; backslashes count as
 		/// separators.
 		/// </summary>
 		public void Get(ref string Local, int iFlags)
 		{
 			Local = Local.Replace('\\', Path.DirectorySeparatorChar);
-			if (Type == (int)VSSItemType.VSSITEM_PROJECT)
-			{
-				Directory.CreateDirectory(Local);
-				return;
-			}
 			foreach (VSSVersion v in get_Versions(0))
 			{
 				if (version == 0 || v.VersionNumber == version)

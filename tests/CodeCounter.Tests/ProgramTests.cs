@@ -68,7 +68,7 @@ namespace CodeCounter.Tests
 			Find<ListBox>(browser, "pathListBox").SelectedIndex = 0;
 			Find<ToolStrip>(browser, "toolStrip").Items[3].PerformClick();
 			Assert.Equal("b", ((FileListItem)browser.PathList[0]).Path);
-			Assert.Equal(1, browser.PathList.Count);
+			Assert.Single(browser.PathList);
 		}
 
 		[Fact]

@@ -23,14 +23,14 @@ namespace CodeCounter.UI
             return menu;
         }
 
-        public ToolStripItem AddButton(Image image, string text, EventHandler handler)
+        public void AddButton(Image image, string text, EventHandler handler)
         {
-            return items.Add(text, image, handler);
+            items.Add(text, image, handler);
         }
 
-        public ToolStripItem AddButton(string text, EventHandler handler)
+        public void AddButton(string text, EventHandler handler)
         {
-            return items.Add(text, null, handler);
+            items.Add(text, null, handler);
         }
 
         public void AddSeparator()
