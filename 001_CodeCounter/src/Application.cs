@@ -169,7 +169,7 @@ namespace CodeCounter {
         private void GetSource_Click(object sender, EventArgs e) {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
             dialog.Description = Localization.GetString("SelectFolder");
-            if (dialog.ShowDialog() == DialogResult.OK) {
+            if (dialog.ShowDialog() == DialogResult.OK && this.applicationWindow.Browser.PathList != null) {
                 GetVisitor visitor = new GetVisitor(Application.condition, dialog.SelectedPath);
                 visitor.AfterVisit += new VisitHandler(this.visitor_AfterGet);
                 // The element is declared outside the loop and never reset, so an item that is

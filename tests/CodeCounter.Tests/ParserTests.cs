@@ -29,6 +29,8 @@ namespace CodeCounter.Tests
 		[InlineData(".cs", "/* c */ y;\n/* a\n b */\n\n", 1, 2, 0)]
 		[InlineData(".cs", "int x; /* a\n b */ y;\n", 2, 0, 0)]
 		[InlineData(".cs", "a; // c\r\n// d\r\n", 1, 0, 1)]
+		[InlineData(".cs", "/* a */ // b\nx;\n", 1, 1, 1)]
+		[InlineData(".cs", "/* a */ x; // b\n", 1, 0, 0)]
 		[InlineData(".cs", "s = \"/* a \\\" // b\";\n", 1, 0, 0)]
 		[InlineData(".cs", "s = @\"c:\\\";\n/* c */\n", 1, 1, 0)]
 		[InlineData(".c", "#define A \\\n  1\nint y;\n", 2, 0, 0)]

@@ -78,11 +78,14 @@ namespace CodeCounter.Core.Common
 			// repeated tag such as Extension yields several entries.
 			Hashtable nodeHash = GetNodeHash(node);
 			ArrayList extensionList = nodeHash[EXTENSION_TAGNAME] as ArrayList;
-			// A Parser element with no Extension child is skipped entirely and never reaches
-			// Parsers.
+			// A Parser element with no Extension child, or no known Type, is skipped entirely and
+			// never reaches Parsers.
 			if (extensionList!=null) {
 				// 必须要有后缀名列表
 				IParser parser = LoadParser(nodeHash);
+				if (parser==null) {
+					return;
+				}
 				string upperCaseExtension;
 				foreach (string extension in extensionList) {
 					// Keys are trimmed and upper-cased, so ".cs" and " .CS" map to the same
@@ -147,8 +150,7 @@ namespace CodeCounter.Core.Common
 			parserConfig.BlockCommentBegin  = LoadArray(nodeHash,BLOCKCOMMENTBEGIN_TAGNAME);
 			parserConfig.BlockCommentEng    = LoadArray(nodeHash,BLOCKCOMMENTEND_TAGNAME);
 			parserConfig.LineComment        = LoadArray(nodeHash,LINECOMMENTBEGIN_TAGNAME);
-			// GetNewLines indexes the array it receives, so a parser whose config has no NewLine
-			// element makes this throw.
+			// A parser whose config has no NewLine element gets null, like the other tags.
 			parserConfig.NewLine            = GetNewLines(LoadArray(nodeHash,NEWLINE_TAGNAME));
 			parserConfig.NormalStringBegin  = LoadArray(nodeHash,NORMALSTRINGBEGIN_TAGNAME);
 			parserConfig.NormalStringEnd    = LoadArray(nodeHash,NORMALSTRINGEND_TAGNAME);
@@ -165,7 +167,7 @@ namespace CodeCounter.Core.Common
 		/// <returns></returns>
 		private static string[] GetNewLines(string[] list)
 		{
-			for (int index=0;index<list.Length;index++) {
+			for (int index=0;list!=null && index<list.Length;index++) {
 				list[index]    = GetNewLine(list[index]);
 			}
 			return list;

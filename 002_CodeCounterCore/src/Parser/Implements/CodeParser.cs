@@ -329,9 +329,15 @@ namespace CodeCounter.Core.Parser.Implements
 					}
 					ParseLineComment(code,ref index,result,isLineDirty);
 					// ParseLineComment already consumed the newline and counted the line, so the
-					// state is reset here rather than in EndLine.
+					// state is reset here rather than in EndLine, with EndLine's block comment step.
+					if(isBlockCommentAfterDirty && isBlockCommentBefore)
+					{
+						result.BlockCommentLines--;
+					}
 					isLineDirty = false;
 					isLineCommentBegin = false;
+					isBlockCommentBefore = false;
+					isBlockCommentAfterDirty = false;
 					continue;
 				}// 如果是继续行标志
 				else if((matchIndex = IsContinueLineMark(code,ref index)) >=0)
