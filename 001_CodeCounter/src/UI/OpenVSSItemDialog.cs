@@ -95,7 +95,7 @@ namespace CodeCounter.UI
             vssTreeView.Nodes.Add(CreateTreeNode("$", database.get_VSSItem("$/", false), NodeType.Project));
         }
         /// <summary>
-        /// Load sub itemss for a selected node.
+        /// Load sub items for a selected node.
         /// </summary>
         /// <param name="node">Selected tree node</param>
         private void LoadSubItems(TreeNode node)
@@ -105,9 +105,8 @@ namespace CodeCounter.UI
             {
                 foreach (SourceSafeTypeLib.IVSSItem item in itemCollection.get_Items(false))
                 {
-                    // Item type 0 is treated as a project (folder); any other value is shown as a
-                    // file.
-                    node.Nodes.Add(CreateTreeNode(item.Name, item, ((item.Type == 0) ? NodeType.Project : NodeType.File)));
+                    // A project is shown as a folder; any other item type is shown as a file.
+                    node.Nodes.Add(CreateTreeNode(item.Name, item, ((item.Type == (int)SourceSafeTypeLib.VSSItemType.VSSITEM_PROJECT) ? NodeType.Project : NodeType.File)));
                 }
             }
         }

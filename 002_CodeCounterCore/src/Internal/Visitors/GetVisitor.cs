@@ -20,7 +20,7 @@ namespace CodeCounter.Core.Internal.Visitors
 		}
 		private string GetToPath(IVSSItem item,string tarPath)
 		{
-			string path = tarPath.ToString();
+			string path = tarPath;
 			// The item is fetched to this path, which the call may rewrite, so the updated value
 			// is returned.
 			item.Get(ref path,0);
@@ -63,7 +63,7 @@ namespace CodeCounter.Core.Internal.Visitors
 					{
 						if(v.VSSItem!=null)
 						{
-							if(((IVSSItem)v.VSSItem).Spec.ToUpper()==item.Spec.ToUpper())
+							if(v.VSSItem.Spec.ToUpper()==item.Spec.ToUpper())
 							{
 								ret=GetIt(v,tarPath);
 								getOk=true;

@@ -151,7 +151,7 @@ namespace CodeCounter.Core.Internal.Visitors
 					{
 						if(v.VSSItem!=null)
 						{
-							if(((IVSSItem)v.VSSItem).Spec.ToUpper()==item.Spec.ToUpper())
+							if(v.VSSItem.Spec.ToUpper()==item.Spec.ToUpper())
 							{
 								// 用户名是关键, 判断一次就行啦
 								if(statCondition.DevList.Count==0 || statCondition.DevList.Contains(v.Username)) 
