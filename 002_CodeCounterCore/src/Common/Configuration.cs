@@ -148,7 +148,7 @@ namespace CodeCounter.Core.Common
 			ParserConfig parserConfig   = new ParserConfig();
 			parserConfig.ContinueLineMark        = LoadArray(nodeHash,CONTINUELINEMARK_TAGNAME);
 			parserConfig.BlockCommentBegin  = LoadArray(nodeHash,BLOCKCOMMENTBEGIN_TAGNAME);
-			parserConfig.BlockCommentEng    = LoadArray(nodeHash,BLOCKCOMMENTEND_TAGNAME);
+			parserConfig.BlockCommentEnd    = LoadArray(nodeHash,BLOCKCOMMENTEND_TAGNAME);
 			parserConfig.LineComment        = LoadArray(nodeHash,LINECOMMENTBEGIN_TAGNAME);
 			// A parser whose config has no NewLine element gets null, like the other tags.
 			parserConfig.NewLine            = GetNewLines(LoadArray(nodeHash,NEWLINE_TAGNAME));

@@ -52,7 +52,7 @@ namespace CodeCounter.Core.Parser
 		/// <summary>
 		/// 块注释结束符
 		/// </summary>
-		public string[] BlockCommentEng
+		public string[] BlockCommentEnd
 		{
 			// Read pairwise with BlockCommentBegin: the end mark at the same index closes that
 			// opener.

@@ -316,7 +316,7 @@ namespace CodeCounter.Core.Parser.Implements
 						result.BlockCommentLines++;
 						isBlockCommentBefore = true;
 					}
-					ParseBlockComment(code,ref index,result,config.BlockCommentEng[matchIndex]);
+					ParseBlockComment(code,ref index,result,config.BlockCommentEnd[matchIndex]);
 					continue;
 				}// 如果是行注释
 				else if((matchIndex = IsLineComment(code,ref index)) >=0)
