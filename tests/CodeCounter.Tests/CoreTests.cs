@@ -12,7 +12,7 @@ using Xunit;
 namespace CodeCounter.Tests
 {
 	/// <summary>
-	/// The core library's jobs, joined as the program joins them.
+	/// The core library's counting, getting and licence check, joined as the program joins them.
 	/// </summary>
 	public class CoreTests
 	{

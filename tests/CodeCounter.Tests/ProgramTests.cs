@@ -14,7 +14,7 @@ using Xunit;
 namespace CodeCounter.Tests
 {
 	/// <summary>
-	/// The program's jobs, through its own forms as Application joins them.
+	/// The program's windows and dialogs, as Application joins them.
 	/// </summary>
 	public class ProgramTests
 	{
