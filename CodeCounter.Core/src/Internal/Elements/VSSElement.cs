@@ -1,5 +1,4 @@
 using SourceSafeTypeLib;
-using IElement = CodeCounter.Core.Internal.IElement;
 namespace CodeCounter.Core.Internal.Elements
 {
 	/// <summary>
